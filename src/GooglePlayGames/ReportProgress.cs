@@ -1,0 +1,10 @@
+using System;
+
+namespace GooglePlayGames
+{
+  /// <summary>
+  /// Reports progress for an id, and the outcome arrives later through the bool callback.
+  /// </summary>
+  internal delegate void ReportProgress(string id, double progress,
+                                      Action<bool> callback);
+}
