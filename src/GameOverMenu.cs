@@ -18,6 +18,7 @@ public class GameOverMenu : MonoBehaviour {
 	public LineTrack[] lineTracks;
 	public Player player;
 	public Track track;
+	public River river;
 
 	[Header("Menus")]
 	public RectTransform transformBestScore;
@@ -229,35 +230,35 @@ public class GameOverMenu : MonoBehaviour {
 		gameService.UploadScoreToLeaderBorad (gameMenu.GetSCore ());
 		int score = gameMenu.GetSCore ();
 		if (score > 999) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_BEGINNER");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_ADVANCED");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_SKILLED");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_LEGENDARY");
+			gameService.UnlockAchievement (GPGSIds.achievement_50_points);
+			gameService.UnlockAchievement (GPGSIds.achievement_100_points);
+			gameService.UnlockAchievement (GPGSIds.achievement_500_points);
+			gameService.UnlockAchievement (GPGSIds.achievement_1000_points);
 		} else if (score > 499) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_BEGINNER");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_ADVANCED");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_SKILLED");
+			gameService.UnlockAchievement (GPGSIds.achievement_50_points);
+			gameService.UnlockAchievement (GPGSIds.achievement_100_points);
+			gameService.UnlockAchievement (GPGSIds.achievement_500_points);
 		} else if (score > 99) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_BEGINNER");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_ADVANCED");
+			gameService.UnlockAchievement (GPGSIds.achievement_50_points);
+			gameService.UnlockAchievement (GPGSIds.achievement_100_points);
 		} else if (score > 49) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_BEGINNER");
+			gameService.UnlockAchievement (GPGSIds.achievement_50_points);
 		}
 
 		if (player.isPerfectL20) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_BEGINNER");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_ADVANCED");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_SKILLED");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_LEGENDARY");
+			gameService.UnlockAchievement (GPGSIds.achievement_5_perfect_landings);
+			gameService.UnlockAchievement (GPGSIds.achievement_10_perfect_landings);
+			gameService.UnlockAchievement (GPGSIds.achievement_15_perfect_landings);
+			gameService.UnlockAchievement (GPGSIds.achievement_20_perfect_landings);
 		} else if (player.isPerfectL15) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_BEGINNER");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_ADVANCED");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_SKILLED");
+			gameService.UnlockAchievement (GPGSIds.achievement_5_perfect_landings);
+			gameService.UnlockAchievement (GPGSIds.achievement_10_perfect_landings);
+			gameService.UnlockAchievement (GPGSIds.achievement_15_perfect_landings);
 		} else if (player.isPerfectL10) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_BEGINNER");
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_ADVANCED");
+			gameService.UnlockAchievement (GPGSIds.achievement_5_perfect_landings);
+			gameService.UnlockAchievement (GPGSIds.achievement_10_perfect_landings);
 		} else if (player.isPerfectL5) {
-			gameService.UnlockAchievement ("YOUR_ACHIEVEMENT_ID_NEW_BEGINNER");
+			gameService.UnlockAchievement (GPGSIds.achievement_5_perfect_landings);
 		}
 
 		track.StopColorChanging ();
@@ -319,6 +320,7 @@ public class GameOverMenu : MonoBehaviour {
 		raycaster.enabled = false;
 		player.Reset (0);
 		track.Reset ();
+		river.Reset ();
 		lineTracks [0].Reset ();
 		lineTracks [1].Reset ();
 		HideMenu ();
@@ -332,6 +334,7 @@ public class GameOverMenu : MonoBehaviour {
 		player.Reset (-1);
 		track.Reset ();
 		cameraPLayer.Reset ();
+		river.Reset ();
 		lineTracks[0].Reset ();
 		lineTracks[1].Reset ();
 		HideMenu ();

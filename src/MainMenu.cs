@@ -230,7 +230,7 @@ public class MainMenu : MonoBehaviour
     gamePlayedCounter++;
     HideMainMenu();
     gameMenu.Show();
-    player.SetPlayerStatus(PlayerStatusEnum.RUNNING);
+    player.SetPlayerStatus(Player.WAITING);
   }
 
   public void OnClickRate()

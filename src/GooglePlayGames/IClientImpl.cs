@@ -1,6 +1,7 @@
 using System;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.Native.PInvoke;
+using Com.Google.Android.Gms.Games.Stats;
 
 namespace GooglePlayGames
 {

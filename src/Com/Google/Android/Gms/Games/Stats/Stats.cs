@@ -26,7 +26,7 @@ namespace Com.Google.Android.Gms.Games.Stats
     /// <summary>
     /// The call is asynchronous, and the stats arrive through the returned PendingResult.
     /// </summary>
-    PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+    PendingResult<Stats_LoadPlayerStatsResult> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
   }
 
   public interface Stats_LoadPlayerStatsResult : Result

@@ -1,0 +1,122 @@
+// The start: builds the scene, runs the engine stand-in's host loop and reads typed commands, one a
+// line, from standard input (see README).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Driver
+{
+	static float touchX = 540f;
+
+	public static void Main()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		EngineHost.Step();
+		Console.WriteLine("Ready. Commands: click Class.Method [n], touch x, drag x, release, slide v, pause, resume, wait s, show, quit");
+		string line;
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+		{
+			Execute(line);
+		}
+	}
+
+	static T Find<T>()
+	{
+		return EngineHost.FindAll<T>().First();
+	}
+
+	static float Number(string[] words)
+	{
+		return float.Parse(words[1], CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// Carries out one command. Input commands run one frame after them; pause and resume run none,
+	/// as a paused app draws no frames.
+	/// </summary>
+	public static void Execute(string line)
+	{
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return;
+		}
+		switch (words[0])
+		{
+			case "click":
+				Click(words[1], words.Length > 2 ? words[2] : null);
+				break;
+			case "touch":
+			case "drag":
+				touchX = Number(words);
+				Input.SimulateTouch(words[0] == "touch" ? TouchPhase.Began : TouchPhase.Moved, new Vector2(touchX, 960f));
+				break;
+			case "release":
+				Input.SimulateTouch(TouchPhase.Ended, new Vector2(touchX, 960f));
+				break;
+			case "slide":
+				Find<SettingMenu>().scrollBarSensitivity.value = Number(words);
+				break;
+			case "pause":
+			case "resume":
+				EngineHost.Broadcast("OnApplicationPause", words[0] == "pause");
+				return;
+			case "wait":
+				EngineHost.Run(Number(words));
+				return;
+			case "show":
+				Show();
+				return;
+			default:
+				Console.WriteLine("Unknown command: " + line);
+				return;
+		}
+		EngineHost.Step();
+	}
+
+	/// <summary>
+	/// A button press: the public handler Class.Method, with n as its int or bool argument. Refused
+	/// while the raycaster is off, as the screen then takes no clicks.
+	/// </summary>
+	static void Click(string handler, string argument)
+	{
+		if (!Find<GraphicRaycaster>().enabled)
+		{
+			Console.WriteLine("Refused: the buttons take no clicks now (" + handler + ")");
+			return;
+		}
+		string[] parts = handler.Split('.');
+		MonoBehaviour target = EngineHost.FindAll<MonoBehaviour>().First(m => m.GetType().Name == parts[0]);
+		MethodInfo method = target.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public);
+		object[] args = method.GetParameters().Select(p => p.ParameterType == typeof(bool) ? (object)(argument != "0") : int.Parse(argument)).ToArray();
+		try
+		{
+			method.Invoke(target, args);
+		}
+		catch (TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException);
+		}
+	}
+
+	static void Show()
+	{
+		MainMenu mainMenu = Find<MainMenu>();
+		GameMenu gameMenu = Find<GameMenu>();
+		Player player = Find<Player>();
+		string[] status = { "IDLE", "WAITING", "PLAYING", "GAME_OVER" };
+		Console.WriteLine("Menu gems: " + mainMenu.textGem.text + " | game score: " + gameMenu.textScore.text + " | game gems: " + gameMenu.textGem.text
+			+ " | " + Find<GameOverMenu>().textBestScore.text);
+		Console.WriteLine("Player: " + status[player.GetPlayerStatus() + 1] + " at " + player.transform.position
+			+ " | buttons " + (Find<GraphicRaycaster>().enabled ? "on" : "off"));
+		List<PathPoint> path = (List<PathPoint>)typeof(Player).GetField("listPathPoint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+		FieldInfo tile = typeof(PathPoint).GetField("tile", BindingFlags.Instance | BindingFlags.NonPublic);
+		Console.WriteLine("Platforms ahead (x, z, radius): " + string.Join(" ", path.Take(6).Select(p =>
+			string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F0}, {2:F2})", p.GetPositionX(), ((Transform)tile.GetValue(p)).position.z, p.GetRadius()))));
+	}
+}

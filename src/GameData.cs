@@ -1,0 +1,160 @@
+using UnityEngine;
+
+/// <summary>
+/// Saved state, kept in PlayerPrefs. Bools are stored as ints, 1 for true.
+/// </summary>
+public class GameData : MonoBehaviour
+{
+	public static GameData instance;
+
+	private const string KEY_GEM = "gem";
+	private const string KEY_SCORE = "score";
+	private const string KEY_SOUND = "sound";
+	private const string KEY_ANTI_ALIASING = "antiAliasing";
+	private const string KEY_BATTERY_SAVER = "batterySaver";
+	private const string KEY_TOUCH_SENSITIVITY = "touchSensitivity";
+	private const string KEY_CURRENT_BALL = "currentBall";
+	private const string KEY_BALL = "ball";
+	private const string KEY_BALL_COUNT = "ballCount";
+	private const string KEY_GAME_PLAYED = "gamePlayed";
+	private const string KEY_RATE_DIALOG = "rateDialog";
+	private const string KEY_GIFT_TIME = "giftTime";
+	private const double GIFT_WAIT_HOURS = 6.0;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	public int GetGem()
+	{
+		return PlayerPrefs.GetInt(KEY_GEM, 0);
+	}
+
+	public void SetGem(int value)
+	{
+		PlayerPrefs.SetInt(KEY_GEM, value);
+	}
+
+	public int GetScore()
+	{
+		return PlayerPrefs.GetInt(KEY_SCORE, 0);
+	}
+
+	public void SetScore(int value)
+	{
+		PlayerPrefs.SetInt(KEY_SCORE, value);
+	}
+
+	public bool IsSoundActivate()
+	{
+		return PlayerPrefs.GetInt(KEY_SOUND, 1) == 1;
+	}
+
+	public void SetSound(bool value)
+	{
+		PlayerPrefs.SetInt(KEY_SOUND, value ? 1 : 0);
+	}
+
+	public bool IsAntiAliasing()
+	{
+		return PlayerPrefs.GetInt(KEY_ANTI_ALIASING, 1) == 1;
+	}
+
+	public void SetAntiAliasing(bool value)
+	{
+		PlayerPrefs.SetInt(KEY_ANTI_ALIASING, value ? 1 : 0);
+	}
+
+	public bool IsBatterySaver()
+	{
+		return PlayerPrefs.GetInt(KEY_BATTERY_SAVER, 0) == 1;
+	}
+
+	public void SetBatterySaver(bool value)
+	{
+		PlayerPrefs.SetInt(KEY_BATTERY_SAVER, value ? 1 : 0);
+	}
+
+	public float GetTouchSensitivity()
+	{
+		return PlayerPrefs.GetFloat(KEY_TOUCH_SENSITIVITY, 0.0f);
+	}
+
+	public void SetTouchSensitivity(float value)
+	{
+		PlayerPrefs.SetFloat(KEY_TOUCH_SENSITIVITY, value);
+	}
+
+	public int GetCurrentBall()
+	{
+		return PlayerPrefs.GetInt(KEY_CURRENT_BALL, 0);
+	}
+
+	public void SetCurrentBall(int index)
+	{
+		PlayerPrefs.SetInt(KEY_CURRENT_BALL, index);
+	}
+
+	public bool IsBallUnlocked(int index)
+	{
+		// Ball 0 is always owned.
+		return index == 0 || PlayerPrefs.GetInt(KEY_BALL + index, 0) == 1;
+	}
+
+	public void UnlockBall(int index)
+	{
+		PlayerPrefs.SetInt(KEY_BALL + index, 1);
+	}
+
+	public void IncrementUnlockedBall()
+	{
+		PlayerPrefs.SetInt(KEY_BALL_COUNT, GetUnlocketBallCount() + 1);
+	}
+
+	/// <summary>
+	/// Owned balls, counting ball 0, so it starts at 1.
+	/// </summary>
+	public int GetUnlocketBallCount()
+	{
+		return PlayerPrefs.GetInt(KEY_BALL_COUNT, 1);
+	}
+
+	public void IncrementGamePlayed()
+	{
+		PlayerPrefs.SetInt(KEY_GAME_PLAYED, GetTotalGamePlayed() + 1);
+	}
+
+	public int GetTotalGamePlayed()
+	{
+		return PlayerPrefs.GetInt(KEY_GAME_PLAYED, 0);
+	}
+
+	public bool IsShowRateDialog()
+	{
+		return PlayerPrefs.GetInt(KEY_RATE_DIALOG, 1) == 1;
+	}
+
+	public void SetRateDialog(bool value)
+	{
+		PlayerPrefs.SetInt(KEY_RATE_DIALOG, value ? 1 : 0);
+	}
+
+	/// <summary>
+	/// Ready before the first gift, then again GIFT_WAIT_HOURS after ResetGiftTime.
+	/// </summary>
+	public bool IsGiftReady()
+	{
+		if (!PlayerPrefs.HasKey(KEY_GIFT_TIME))
+		{
+			return true;
+		}
+		System.DateTime giftTime = new System.DateTime(long.Parse(PlayerPrefs.GetString(KEY_GIFT_TIME)));
+		return (System.DateTime.Now - giftTime).TotalHours >= GIFT_WAIT_HOURS;
+	}
+
+	public void ResetGiftTime()
+	{
+		PlayerPrefs.SetString(KEY_GIFT_TIME, System.DateTime.Now.Ticks.ToString());
+	}
+}
