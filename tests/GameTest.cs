@@ -93,6 +93,20 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>Steers until the ball has landed the given number of times, or the run is over.</summary>
+	protected void Land(float offset, int landings = 1)
+	{
+		GameMenu menu = Find<GameMenu>();
+		for (int i = 0; i < landings; i++)
+		{
+			string score = menu.textScore.text;
+			while (menu.textScore.text == score && Find<Player>().GetPlayerStatus() == Player.PLAYING)
+			{
+				Steer(1f / 60f, offset);
+			}
+		}
+	}
+
 	/// <summary>Starts a run from the main menu with the first touch.</summary>
 	protected void Play()
 	{
