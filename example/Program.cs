@@ -112,8 +112,23 @@ public static class Driver
 		string[] status = { "IDLE", "WAITING", "PLAYING", "GAME_OVER" };
 		Console.WriteLine("Menu gems: " + mainMenu.textGem.text + " | game score: " + gameMenu.textScore.text + " | game gems: " + gameMenu.textGem.text
 			+ " | " + Find<GameOverMenu>().textBestScore.text);
-		Console.WriteLine("Player: " + status[player.GetPlayerStatus() + 1] + " at " + player.transform.position
-			+ " | buttons " + (Find<GraphicRaycaster>().enabled ? "on" : "off"));
+		Console.WriteLine("Player: " + status[player.GetPlayerStatus() + 1] + " at " + player.transform.position + ", ball "
+			+ player.GetComponent<MeshRenderer>().sharedMaterial.name + " | buttons " + (Find<GraphicRaycaster>().enabled ? "on" : "off"));
+		GameOverMenu over = Find<GameOverMenu>();
+		Dictionary<string, bool> panels = new Dictionary<string, bool>
+		{
+			{ "main menu", mainMenu.transformTitle.anchoredPosition.x == 0f }, { "ball shop", mainMenu.transformSelectBall.anchoredPosition.x == 0f },
+			{ "rate dialog", mainMenu.transformRateDialog.localScale.x > 0.5f }, { "settings", Find<SettingMenu>().transformSetting.anchoredPosition.x < 0f },
+			{ "score and gems", ((RectTransform)gameMenu.transform).anchoredPosition.x == 0f && player.GetPlayerStatus() != Player.IDLE },
+			{ "instruction", gameMenu.transformIntructionParent.anchoredPosition.x == 0f && player.GetPlayerStatus() == Player.WAITING },
+			{ "game over", over.transformBestScore.anchoredPosition.x < 0f }, { "second chance", over.transform2ndChance.anchoredPosition.x < 0f },
+			{ "free gift", over.transformFreeGift.anchoredPosition.x < 0f }, { "earn gems " + over.textGemAds.text, over.transformGemAds.anchoredPosition.x < 0f }
+		};
+		Console.WriteLine("On screen: " + string.Join(", ", panels.Where(p => p.Value).Select(p => p.Key)));
+		River river = Find<River>();
+		Console.WriteLine("Scenery: camera " + Find<CameraPlayer>().transform.position + ", trail " + Find<Trail>().transform.position + ", line z "
+			+ Find<LineTrack>().transform.position.z.ToString("F1", CultureInfo.InvariantCulture) + ", water z " + river.transformWater.position.z.ToString("F1", CultureInfo.InvariantCulture)
+			+ ", river piece 0 z " + river.transform.GetChild(0).position.z.ToString("F1", CultureInfo.InvariantCulture));
 		List<PathPoint> path = (List<PathPoint>)typeof(Player).GetField("listPathPoint", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
 		FieldInfo tile = typeof(PathPoint).GetField("tile", BindingFlags.Instance | BindingFlags.NonPublic);
 		Console.WriteLine("Platforms ahead (x, z, radius): " + string.Join(" ", path.Take(6).Select(p =>
