@@ -14,15 +14,21 @@ public static class Driver
 
 	public static void Main()
 	{
-		EngineHost.Reset();
-		Scene.Build();
-		EngineHost.Step();
+		Launch();
 		Console.WriteLine("Ready. Commands: click Class.Method [n], touch x, drag x, release, slide v, pause, resume, wait s, show, quit");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
 			Execute(line);
 		}
+	}
+
+	/// <summary>A fresh start of the app, keeping what was saved: the scene is built and runs one frame.</summary>
+	public static void Launch()
+	{
+		EngineHost.Reset();
+		Scene.Build();
+		EngineHost.Step();
 	}
 
 	static T Find<T>()
@@ -109,12 +115,12 @@ public static class Driver
 		MainMenu mainMenu = Find<MainMenu>();
 		GameMenu gameMenu = Find<GameMenu>();
 		Player player = Find<Player>();
+		GameOverMenu over = Find<GameOverMenu>();
 		string[] status = { "IDLE", "WAITING", "PLAYING", "GAME_OVER" };
 		Console.WriteLine("Menu gems: " + mainMenu.textGem.text + " | game score: " + gameMenu.textScore.text + " | game gems: " + gameMenu.textGem.text
-			+ " | " + Find<GameOverMenu>().textBestScore.text);
+			+ " | " + over.textBestScore.text);
 		Console.WriteLine("Player: " + status[player.GetPlayerStatus() + 1] + " at " + player.transform.position + ", ball "
 			+ player.GetComponent<MeshRenderer>().sharedMaterial.name + " | buttons " + (Find<GraphicRaycaster>().enabled ? "on" : "off"));
-		GameOverMenu over = Find<GameOverMenu>();
 		Dictionary<string, bool> panels = new Dictionary<string, bool>
 		{
 			{ "main menu", mainMenu.transformTitle.anchoredPosition.x == 0f }, { "ball shop", mainMenu.transformSelectBall.anchoredPosition.x == 0f },

@@ -26,6 +26,16 @@ public class GameData : MonoBehaviour
 		instance = this;
 	}
 
+	private static bool GetBool(string key, bool defaultValue)
+	{
+		return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+	}
+
+	private static void SetBool(string key, bool value)
+	{
+		PlayerPrefs.SetInt(key, value ? 1 : 0);
+	}
+
 	public int GetGem()
 	{
 		return PlayerPrefs.GetInt(KEY_GEM, 0);
@@ -48,32 +58,32 @@ public class GameData : MonoBehaviour
 
 	public bool IsSoundActivate()
 	{
-		return PlayerPrefs.GetInt(KEY_SOUND, 1) == 1;
+		return GetBool(KEY_SOUND, true);
 	}
 
 	public void SetSound(bool value)
 	{
-		PlayerPrefs.SetInt(KEY_SOUND, value ? 1 : 0);
+		SetBool(KEY_SOUND, value);
 	}
 
 	public bool IsAntiAliasing()
 	{
-		return PlayerPrefs.GetInt(KEY_ANTI_ALIASING, 1) == 1;
+		return GetBool(KEY_ANTI_ALIASING, true);
 	}
 
 	public void SetAntiAliasing(bool value)
 	{
-		PlayerPrefs.SetInt(KEY_ANTI_ALIASING, value ? 1 : 0);
+		SetBool(KEY_ANTI_ALIASING, value);
 	}
 
 	public bool IsBatterySaver()
 	{
-		return PlayerPrefs.GetInt(KEY_BATTERY_SAVER, 0) == 1;
+		return GetBool(KEY_BATTERY_SAVER, false);
 	}
 
 	public void SetBatterySaver(bool value)
 	{
-		PlayerPrefs.SetInt(KEY_BATTERY_SAVER, value ? 1 : 0);
+		SetBool(KEY_BATTERY_SAVER, value);
 	}
 
 	public float GetTouchSensitivity()
@@ -99,12 +109,12 @@ public class GameData : MonoBehaviour
 	public bool IsBallUnlocked(int index)
 	{
 		// Ball 0 is always owned.
-		return index == 0 || PlayerPrefs.GetInt(KEY_BALL + index, 0) == 1;
+		return index == 0 || GetBool(KEY_BALL + index, false);
 	}
 
 	public void UnlockBall(int index)
 	{
-		PlayerPrefs.SetInt(KEY_BALL + index, 1);
+		SetBool(KEY_BALL + index, true);
 	}
 
 	public void IncrementUnlockedBall()
@@ -132,12 +142,12 @@ public class GameData : MonoBehaviour
 
 	public bool IsShowRateDialog()
 	{
-		return PlayerPrefs.GetInt(KEY_RATE_DIALOG, 1) == 1;
+		return GetBool(KEY_RATE_DIALOG, true);
 	}
 
 	public void SetRateDialog(bool value)
 	{
-		PlayerPrefs.SetInt(KEY_RATE_DIALOG, value ? 1 : 0);
+		SetBool(KEY_RATE_DIALOG, value);
 	}
 
 	/// <summary>

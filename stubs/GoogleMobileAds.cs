@@ -36,15 +36,15 @@ namespace GoogleMobileAds.Api
 		public double Amount { get; set; }
 	}
 
-	public class InterstitialAd
+	/// <summary>
+	/// What both ad kinds share: loading makes the ad ready; showing one that is ready prints it and
+	/// leaves it not ready until it is loaded again. Showing one that is not loaded does nothing.
+	/// </summary>
+	public abstract class LoadedAd
 	{
 		private bool loaded;
 
-		public InterstitialAd(string adUnitId)
-		{
-		}
-
-		public void LoadAd(AdRequest request)
+		protected void Load()
 		{
 			loaded = true;
 		}
@@ -54,25 +54,40 @@ namespace GoogleMobileAds.Api
 			return loaded;
 		}
 
-		public void Show()
+		protected bool Show(string kind)
 		{
-			// Like the plugin, showing an ad that is not loaded does nothing.
 			if (!loaded)
 			{
-				return;
+				return false;
 			}
 			loaded = false;
-			Console.WriteLine("Ad: interstitial shown");
+			Console.WriteLine("Ad: " + kind + " shown");
+			return true;
 		}
 	}
 
-	public class RewardBasedVideoAd
+	public class InterstitialAd : LoadedAd
+	{
+		public InterstitialAd(string adUnitId)
+		{
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			Load();
+		}
+
+		public void Show()
+		{
+			Show("interstitial");
+		}
+	}
+
+	public class RewardBasedVideoAd : LoadedAd
 	{
 		public static RewardBasedVideoAd Instance { get; private set; } = new RewardBasedVideoAd();
 
 		public event EventHandler<Reward> OnAdRewarded;
-
-		private bool loaded;
 
 		private RewardBasedVideoAd()
 		{
@@ -88,27 +103,18 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			loaded = true;
+			Load();
 		}
 
-		public bool IsLoaded()
-		{
-			return loaded;
-		}
-
+		/// <summary>
+		/// The video is not ready by the time the reward comes, so a handler that loads the next one
+		/// leaves it ready.
+		/// </summary>
 		public void Show()
 		{
-			if (!loaded)
+			if (Show("rewarded video") && OnAdRewarded != null)
 			{
-				return;
-			}
-			// Cleared before the reward, so a handler that loads the next video leaves it ready.
-			loaded = false;
-			Console.WriteLine("Ad: rewarded video shown");
-			EventHandler<Reward> handler = OnAdRewarded;
-			if (handler != null)
-			{
-				handler(this, new Reward { Type = "reward", Amount = 1.0 });
+				OnAdRewarded(this, new Reward { Type = "reward", Amount = 1.0 });
 			}
 		}
 	}

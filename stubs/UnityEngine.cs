@@ -91,10 +91,7 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				go.transform.SetParent(null);
-				foreach (Transform t in go.GetComponentsInChildren<Transform>())
-				{
-					EngineHost.objects.Remove(t.gameObject);
-				}
+				EngineHost.MakePrefab(go);
 			}
 			else if (obj is Component c)
 			{

@@ -29,10 +29,8 @@ public abstract class GameTest : IDisposable
 	/// <summary>A fresh start of the app, keeping what was saved.</summary>
 	protected void Launch()
 	{
-		EngineHost.Reset();
 		UnityEngine.Random.InitState(3);
-		Scene.Build();
-		EngineHost.Step();
+		Driver.Launch();
 	}
 
 	public void Dispose()

@@ -89,7 +89,7 @@ public class RuleTests : GameTest
 
 	static void NoVideo()
 	{
-		typeof(RewardBasedVideoAd).GetField("loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(RewardBasedVideoAd.Instance, false);
+		typeof(LoadedAd).GetField("loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(RewardBasedVideoAd.Instance, false);
 	}
 
 	void PlayThenMiss(float seconds)
