@@ -1,9 +1,13 @@
 // Stand-in for the Unity engine's parts: Rigidbody (moved by EngineHost each frame), Collider (a
 // sphere of the given radius), renderer, material, sound and particles. A renderer and a device are
-// not rebuilt: AudioSource.Play prints the sound, Texture2D holds no pixels, and the Android bridge
-// (AndroidJavaClass, AndroidJavaObject) prints each call.
+// not rebuilt: AudioSource.Play prints the sound, and the Android bridge (AndroidJavaClass,
+// AndroidJavaObject) prints each call. Texture2D keeps its RGB24 pixels; ReadPixels copies what the
+// stand-in screen holds, which, as nothing draws on it, is black, and EncodeToJPG writes a real
+// baseline JPEG with the BitMiracle.LibJpeg.NET package.
 using System;
+using System.IO;
 using System.Linq;
+using BitMiracle.LibJpeg;
 
 namespace UnityEngine
 {
@@ -105,21 +109,47 @@ namespace UnityEngine
 
 	public class Texture2D : Object
 	{
+		readonly int width;
+		readonly int height;
+		readonly byte[] pixels;
+
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
+			this.width = width;
+			this.height = height;
+			pixels = new byte[width * height * 3];
 		}
 
+		/// <summary>Copies the screen's rectangle to (destX, destY); the stand-in screen is all black.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
+			int rowLength = Math.Min((int)source.width, width - destX) * 3;
+			for (int y = destY; y < Math.Min(destY + (int)source.height, height); y++)
+			{
+				Array.Clear(pixels, (y * width + destX) * 3, rowLength);
+			}
 		}
 
 		public void Apply()
 		{
 		}
 
+		/// <summary>The pixels as a JPEG; row 0 is the bottom one, as in Unity, so it is written last.</summary>
 		public byte[] EncodeToJPG()
 		{
-			return new byte[0];
+			SampleRow[] rows = new SampleRow[height];
+			for (int y = 0; y < height; y++)
+			{
+				byte[] row = new byte[width * 3];
+				Array.Copy(pixels, (height - 1 - y) * width * 3, row, 0, row.Length);
+				rows[y] = new SampleRow(row, width, 8, 3);
+			}
+			using (JpegImage image = new JpegImage(rows, Colorspace.RGB))
+			using (MemoryStream stream = new MemoryStream())
+			{
+				image.WriteJpeg(stream);
+				return stream.ToArray();
+			}
 		}
 	}
 

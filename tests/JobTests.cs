@@ -170,12 +170,17 @@ public class JobTests : GameTest
 		Steer(1f, 3f);
 		Do("wait 0.6", "click GameOverMenu.OnClickShare");
 		string[] written = System.IO.Directory.GetFiles(pictures).Except(before).ToArray();
+		byte[] jpeg = written.Length == 1 ? System.IO.File.ReadAllBytes(written[0]) : null;
 		foreach (string file in written)
 		{
 			System.IO.File.Delete(file);
 		}
 		Assert.Single(written);
 		Assert.EndsWith(".jpg", written[0]);
+		using (BitMiracle.LibJpeg.JpegImage image = new BitMiracle.LibJpeg.JpegImage(new System.IO.MemoryStream(jpeg)))
+		{
+			Assert.Equal((Screen.width, Screen.height), (image.Width, image.Height));
+		}
 		Assert.Contains("startActivity(android.content.Intent)", Printed);
 	}
 
