@@ -131,6 +131,19 @@ public static class Driver
 			{ "free gift", over.transformFreeGift.anchoredPosition.x < 0f }, { "earn gems " + over.textGemAds.text, over.transformGemAds.anchoredPosition.x < 0f }
 		};
 		Console.WriteLine("On screen: " + string.Join(", ", panels.Where(p => p.Value).Select(p => p.Key)));
+		SettingMenu setting = Find<SettingMenu>();
+		if (panels["settings"])
+		{
+			Func<Image, string> box = image => image.sprite == setting.spriteChecked ? "checked" : "unchecked";
+			Console.WriteLine("Settings: sound " + box(setting.imageBttnSound) + ", anti-aliasing " + box(setting.imageBttnAA) + ", battery saver " + box(setting.imageBttnBS)
+				+ ", sensitivity " + setting.scrollBarSensitivity.value.ToString("F2", CultureInfo.InvariantCulture)
+				+ " | applied: antiAliasing " + QualitySettings.antiAliasing + ", targetFrameRate " + Application.targetFrameRate);
+		}
+		if (panels["ball shop"])
+		{
+			int ball = ((int)Math.Round(mainMenu.transformBalls.rotation.eulerAngles.y / (360f / 19f)) % 19 + 19) % 19;
+			Console.WriteLine("Ball shop: ball " + ball + " in front, select shows " + (mainMenu.objectOk.activeSelf ? "OK" : "300 gems"));
+		}
 		River river = Find<River>();
 		Console.WriteLine("Scenery: camera " + Find<CameraPlayer>().transform.position + ", trail " + Find<Trail>().transform.position + ", line z "
 			+ Find<LineTrack>().transform.position.z.ToString("F1", CultureInfo.InvariantCulture) + ", water z " + river.transformWater.position.z.ToString("F1", CultureInfo.InvariantCulture)
@@ -139,5 +152,8 @@ public static class Driver
 		FieldInfo tile = typeof(PathPoint).GetField("tile", BindingFlags.Instance | BindingFlags.NonPublic);
 		Console.WriteLine("Platforms ahead (x, z, radius): " + string.Join(" ", path.Take(6).Select(p =>
 			string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F0}, {2:F2})", p.GetPositionX(), ((Transform)tile.GetValue(p)).position.z, p.GetRadius()))));
+		IEnumerable<Transform> obstacles = EngineHost.FindAll<Spike>().Select(o => o.transform).Concat(EngineHost.FindAll<Blade>().Select(o => o.transform));
+		Console.WriteLine("Obstacles ahead (x, z): " + string.Join(" ", obstacles.Where(o => o.gameObject.activeInHierarchy && o.position.z >= player.transform.position.z)
+			.OrderBy(o => o.position.z).Take(6).Select(o => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F0})", o.position.x, o.position.z))));
 	}
 }
