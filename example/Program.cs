@@ -116,6 +116,7 @@ public static class Driver
 		GameMenu gameMenu = Find<GameMenu>();
 		Player player = Find<Player>();
 		GameOverMenu over = Find<GameOverMenu>();
+		SettingMenu setting = Find<SettingMenu>();
 		string[] status = { "IDLE", "WAITING", "PLAYING", "GAME_OVER" };
 		Console.WriteLine("Menu gems: " + mainMenu.textGem.text + " | game score: " + gameMenu.textScore.text + " | game gems: " + gameMenu.textGem.text
 			+ " | " + over.textBestScore.text);
@@ -124,14 +125,13 @@ public static class Driver
 		Dictionary<string, bool> panels = new Dictionary<string, bool>
 		{
 			{ "main menu", mainMenu.transformTitle.anchoredPosition.x == 0f }, { "ball shop", mainMenu.transformSelectBall.anchoredPosition.x == 0f },
-			{ "rate dialog", mainMenu.transformRateDialog.localScale.x > 0.5f }, { "settings", Find<SettingMenu>().transformSetting.anchoredPosition.x < 0f },
+			{ "rate dialog", mainMenu.transformRateDialog.localScale.x > 0.5f }, { "settings", setting.transformSetting.anchoredPosition.x < 0f },
 			{ "score and gems", ((RectTransform)gameMenu.transform).anchoredPosition.x == 0f && player.GetPlayerStatus() != Player.IDLE },
 			{ "instruction", gameMenu.transformIntructionParent.anchoredPosition.x == 0f && player.GetPlayerStatus() == Player.WAITING },
 			{ "game over", over.transformBestScore.anchoredPosition.x < 0f }, { "second chance", over.transform2ndChance.anchoredPosition.x < 0f },
 			{ "free gift", over.transformFreeGift.anchoredPosition.x < 0f }, { "earn gems " + over.textGemAds.text, over.transformGemAds.anchoredPosition.x < 0f }
 		};
 		Console.WriteLine("On screen: " + string.Join(", ", panels.Where(p => p.Value).Select(p => p.Key)));
-		SettingMenu setting = Find<SettingMenu>();
 		if (panels["settings"])
 		{
 			Func<Image, string> box = image => image.sprite == setting.spriteChecked ? "checked" : "unchecked";
