@@ -11,6 +11,7 @@ public class GameMenu : MonoBehaviour {
 	RectTransform transformGameMenu;
 	public Text textScore,textGem;
 	int score,gemCount;
+	string hiddenScore,hiddenGem;
 	float ScreenWidth;
 	public AudioSource audioStartGame;
 	public bool isAnimateFinger;
@@ -30,13 +31,20 @@ public class GameMenu : MonoBehaviour {
 		string key="Zk)$*9Z&";
 		if(pauseStatus)
 		{
-			textScore.text=EncryptDecrypt(textScore.text,key);
-			textGem.text=EncryptDecrypt(textGem.text,key);
+			textScore.text=hiddenScore=EncryptDecrypt(textScore.text,key);
+			textGem.text=hiddenGem=EncryptDecrypt(textGem.text,key);
 		}
 		else
 		{
-			textScore.text=EncryptDecrypt(textScore.text,key);
-			textGem.text=EncryptDecrypt(textGem.text,key);
+			//Turns back only a label the pause scrambled, not one set since or never scrambled
+			if(textScore.text == hiddenScore)
+			{
+				textScore.text=EncryptDecrypt(textScore.text,key);
+			}
+			if(textGem.text == hiddenGem)
+			{
+				textGem.text=EncryptDecrypt(textGem.text,key);
+			}
 		}
 		key=null;
 	}
@@ -89,7 +97,7 @@ public class GameMenu : MonoBehaviour {
 	/// </summary>
 	public void HideGameMenu()
 	{
-		transformGameMenu.anchoredPosition=new Vector2(Screen.width,0.0f);
+		transformGameMenu.anchoredPosition=new Vector2(ScreenWidth,0.0f);
 		transformIntructionParent.anchoredPosition=Vector2.zero;
 	}
 	/// <summary>
@@ -101,7 +109,7 @@ public class GameMenu : MonoBehaviour {
 		LeanTween.cancel(transformFinger.gameObject);
 		LeanTween.cancel(transformRightArrow.gameObject);
 		LeanTween.cancel(transformLeftArrow.gameObject);
-		transformIntructionParent.anchoredPosition=new Vector2(Screen.width,0.0f);
+		transformIntructionParent.anchoredPosition=new Vector2(ScreenWidth,0.0f);
 	}
 	/// <summary>
 	/// Hides the score.

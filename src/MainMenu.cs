@@ -100,7 +100,7 @@ public class MainMenu : MonoBehaviour
       transformPrevBall.anchoredPosition.y
     );
 
-    transformSelectBall.anchoredPosition = new Vector2(480f, transformSelectBall.anchoredPosition.y);
+    transformSelectBall.anchoredPosition = new Vector2(ScreenWidth, transformSelectBall.anchoredPosition.y);
     transformBack.anchoredPosition = new Vector2(-(ScreenWidth / 2f - transformBack.sizeDelta.y * 0.6f) + ScreenWidth, transformBack.sizeDelta.y * -0.6f);
 
     objectOk.SetActive(true);
@@ -183,8 +183,8 @@ public class MainMenu : MonoBehaviour
 
   void HideMainMenu()
   {
-    LeanTween.moveX(transformTitle, -Screen.width, 0.5f).setEase(LeanTweenType.easeOutCubic);
-    LeanTween.moveX(trandformBttnPlay, -Screen.width, 0.5f).setEase(LeanTweenType.easeOutCubic);
+    LeanTween.moveX(transformTitle, -ScreenWidth, 0.5f).setEase(LeanTweenType.easeOutCubic);
+    LeanTween.moveX(trandformBttnPlay, -ScreenWidth, 0.5f).setEase(LeanTweenType.easeOutCubic);
     LeanTween.moveX(transformBttnAchiev, -150f - ScreenWidth, 0.5f).setEase(LeanTweenType.easeOutCubic).setDelay(0.05f);
     LeanTween.moveX(transformBttnLeader, -75f - ScreenWidth, 0.5f).setEase(LeanTweenType.easeOutCubic).setDelay(0.1f);
     LeanTween.moveX(transformBttnRate, -ScreenWidth, 0.5f).setEase(LeanTweenType.easeOutCubic).setDelay(0.15f);

@@ -48,7 +48,7 @@ public class River : MonoBehaviour
 
 			if(transformDirt.position.z - transformPlayer.position.z < 18.0f)
 			{
-				transformDirt.position = new Vector3(0.0f, -7.36f, transformPlayer.position.z + 16.0f);
+				transformDirt.position = new Vector3(0.0f, -7.36f, transformPlayer.position.z + 18.0f);
 			}
 
 			// Loops so that several children passed in one tick all move. Only the child at

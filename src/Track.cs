@@ -132,7 +132,7 @@ public class Track : MonoBehaviour {
 			returnValue=Random.Range(1.0f,moveLeft);
 			break;
 		case -1:
-			returnValue=-Random.Range(1.0f,moveRight);
+			returnValue=Random.Range(1.0f,moveRight);
 			break;
 		}
 		if(lastDirection == direction)
@@ -624,7 +624,7 @@ public class Track : MonoBehaviour {
 				}
 			}
 		}
-		foreach (Tile tile in listTileScript)
+		foreach (Tile tile in listTileScript.ToArray())
 		{
 			if(tile.gameObject.activeSelf)
 			{

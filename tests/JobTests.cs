@@ -28,12 +28,15 @@ public class JobTests : GameTest
 	public void J02_PlayARun()
 	{
 		GameMenu gameMenu = Find<GameMenu>();
+		float canvasWidth = 800f * Screen.width / Screen.height;
 		Do("click MainMenu.OnClickPlay");
 		Assert.Equal(0f, gameMenu.transformIntructionParent.anchoredPosition.x);
 		Color tile = Find<Track>().materialTile.color;
 		Do("touch 540");
-		Assert.Equal(Screen.width, gameMenu.transformIntructionParent.anchoredPosition.x);
+		Assert.Equal(canvasWidth, gameMenu.transformIntructionParent.anchoredPosition.x);
 		Steer(3f);
+		Assert.Equal(-canvasWidth, Find<MainMenu>().transformTitle.anchoredPosition.x);
+		Assert.Equal(-canvasWidth, Find<MainMenu>().trandformBttnPlay.anchoredPosition.x);
 		int perfect = int.Parse(gameMenu.textScore.text);
 		Assert.True(perfect >= 8 && perfect % 2 == 0, "perfect landings score 2: " + perfect);
 		Steer(3f, 0.6f);
@@ -190,6 +193,7 @@ public class JobTests : GameTest
 		GameData data = Find<GameData>();
 		MainMenu menu = Find<MainMenu>();
 		Material ball = Find<Player>().GetComponent<MeshRenderer>().sharedMaterial;
+		Assert.Equal(800f * Screen.width / Screen.height, menu.transformSelectBall.anchoredPosition.x);
 		data.SetGem(310);
 		for (int i = 0; i < 13; i++)
 		{
@@ -285,6 +289,12 @@ public class JobTests : GameTest
 		Do("resume");
 		Assert.Equal(score, menu.textScore.text);
 		Assert.Equal(gems, menu.textGem.text);
+		Do("resume");
+		Assert.Equal(score, menu.textScore.text);
+		Steer(1f, 3f);
+		Do("wait 0.6", "click GameOverMenu.OnClickFreeGift", "wait 0.6", "click GameOverMenu.OnClickOpenGift", "wait 0.6",
+			"pause", "click GameOverMenu.OnClickDoubleGift", "wait 0.5", "resume", "click GameOverMenu.OnClickCloseGiftMenu");
+		Assert.Equal(Find<GameData>().GetGem().ToString(), menu.textGem.text);
 	}
 
 	[Fact]
