@@ -17,7 +17,7 @@ public class GameMenu : MonoBehaviour {
 	public bool isAnimateFinger;
 	// Use this for initialization
 	void Start () {
-		ScreenWidth=800.0f*((float)Screen.width/(float)Screen.height);
+		ScreenWidth=800.0f*((float)Screen.width/Screen.height);
 		transformGameMenu=GetComponent<RectTransform>();
 		transformGem.anchoredPosition=new Vector2((ScreenWidth/2.0f)-(transformGem.sizeDelta.x*0.7f),transformGem.sizeDelta.x*-0.7f);
 	}

@@ -45,7 +45,7 @@ public class GameOverMenu : MonoBehaviour {
 		audioButton = GetComponent<AudioSource>();
 		audioOpenBox = GetComponents<AudioSource>()[1];
 
-		ScreenWidth = 800f * ((float)Screen.width / (float)Screen.height);
+		ScreenWidth = 800f * ((float)Screen.width / Screen.height);
 
 		transformGameOver = GetComponent<RectTransform>();
 		transformGameOver.sizeDelta = new Vector2(ScreenWidth, 800 );

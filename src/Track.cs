@@ -45,36 +45,36 @@ public class Track : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		for (int i = 0; i < 10; i++) {
-			GameObject obj=(GameObject)Instantiate(prefabTile,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			GameObject obj=Instantiate(prefabTile,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			obj.SetActive(false);
 			listTile.Add(obj);
 		}
 		for (int i = 0; i < 20; i++) {
-			GameObject obj=(GameObject)Instantiate(prefabGem,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			GameObject obj=Instantiate(prefabGem,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			obj.SetActive(false);
 			listGem.Add(obj);
 		}
 		for (int i = 0; i < 7; i++) {
-			GameObject obj=(GameObject)Instantiate(prefabTile2,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			GameObject obj=Instantiate(prefabTile2,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			Tile tile=obj.GetComponent<Tile>();
 			tile.isSpike=true;
 			tile.obstacles=new GameObject[2];
-			tile.obstacles[0]=(GameObject)Instantiate(prefabSpike,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			tile.obstacles[0]=Instantiate(prefabSpike,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			tile.obstacles[0].SetActive(false);
-			tile.obstacles[1]=(GameObject)Instantiate(prefabSpike,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			tile.obstacles[1]=Instantiate(prefabSpike,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			tile.obstacles[1].SetActive(false);
 			obj.SetActive(false);
 			listTile2.Add(obj);
 		}
 		for (int i = 0; i < 7; i++) {
-			GameObject obj=(GameObject)Instantiate(prefabTile2,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			GameObject obj=Instantiate(prefabTile2,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			Tile tile=obj.GetComponent<Tile>();
 			tile.obstacles=new GameObject[3];
-			tile.obstacles[0]=(GameObject)Instantiate(prefabBlade,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			tile.obstacles[0]=Instantiate(prefabBlade,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			tile.obstacles[0].SetActive(false);
-			tile.obstacles[1]=(GameObject)Instantiate(prefabBlade,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			tile.obstacles[1]=Instantiate(prefabBlade,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			tile.obstacles[1].SetActive(false);
-			tile.obstacles[2]=(GameObject)Instantiate(prefabBlade,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
+			tile.obstacles[2]=Instantiate(prefabBlade,new Vector3(0.0f,0.0f,-10.0f),Quaternion.identity);
 			tile.obstacles[2].SetActive(false);
 			obj.SetActive(false);
 			listTile3.Add(obj);
