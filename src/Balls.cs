@@ -31,8 +31,7 @@ public class Balls : MonoBehaviour {
 	}
 	void Scale()
 	{
-		Vector3 targetScale=new Vector3(0.7f,0.7f,0.7f);
-		LeanTween.scale(transform.GetChild(currentBallIndex).GetChild(1).gameObject,targetScale,0.06f).setLoopPingPong(6).setOnComplete(ScaleFinish);
+		LeanTween.scale(transform.GetChild(currentBallIndex).GetChild(1).gameObject,new Vector3(0.7f,0.7f,0.7f),0.06f).setLoopPingPong(6).setOnComplete(ScaleFinish);
 	}
 	void ScaleFinish()
 	{

@@ -266,13 +266,12 @@ public class Tile : MonoBehaviour
 	public void Reset()
 	{
 		LeanTween.cancel(this.gameObject);
-		Vector3 temp = new Vector3(0.8f,0.8f,1.0f);
 		// Only objectEffect1 is checked, so the other two must be set whenever it is.
 		if(objectEffect1 != null)
 		{
 			objectEffect1.transform.localScale = 
 				objectEffect2.transform.localScale = 
-				objectEffect3.transform.localScale = temp;
+				objectEffect3.transform.localScale = new Vector3(0.8f,0.8f,1.0f);
 		}
 		isMoving = false;
 		DeactivateObstacle();

@@ -270,7 +270,7 @@ public class Track : MonoBehaviour {
 		tile.ActivateBlade(level,directionBlade);
 		player.AddPathPoint(new PathPoint(listTile3[listTile3Index].transform,5.0f));
 		listTile3Index++;
-		if(listTile3Index == 7)
+		if(listTile3Index == listTile3.Count)
 		{
 			listTile3Index=0;
 		}
@@ -708,8 +708,7 @@ public class Track : MonoBehaviour {
 		coroutineColorChange=null;
 		nextColorIndex=0;
 		currentColorIndex=0;
-		Color cColor=materialTile.color;
-		LeanTween.value(gameObject,OnUpdateColorChange,cColor,colorTile[nextColorIndex],0.5f).setOnComplete(OnCompleteChangeColor);
+		LeanTween.value(gameObject,OnUpdateColorChange,materialTile.color,colorTile[nextColorIndex],0.5f).setOnComplete(OnCompleteChangeColor);
 	}
 	/// <summary>
 	/// Changes color.
