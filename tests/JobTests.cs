@@ -8,7 +8,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void J01_LaunchAppliesWhatWasSaved()
+	public void LaunchAppliesWhatWasSaved()
 	{
 		GameData data = Find<GameData>();
 		data.SetGem(120);
@@ -25,7 +25,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J02_PlayARun()
+	public void PlayARun()
 	{
 		GameMenu gameMenu = Find<GameMenu>();
 		float canvasWidth = 800f * Screen.width / Screen.height;
@@ -49,7 +49,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J03_GameOverSavesBestAndReports()
+	public void GameOverSavesBestAndReports()
 	{
 		Play();
 		Steer(2f);
@@ -74,7 +74,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J04_SecondChanceByVideoResumesOnce()
+	public void SecondChanceByVideoResumesOnce()
 	{
 		PlayThirtySecondsThenMiss();
 		Player player = Find<Player>();
@@ -94,7 +94,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J05_FreeGiftGivesGemsAndDoubles()
+	public void FreeGiftGivesGemsAndDoubles()
 	{
 		Play();
 		Steer(1f, 3f);
@@ -119,7 +119,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J06_EarnGemsByAd()
+	public void EarnGemsByAd()
 	{
 		GameOverMenu menu = Find<GameOverMenu>();
 		Find<GameData>().ResetGiftTime();
@@ -142,7 +142,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J07_RestartAndHome()
+	public void RestartAndHome()
 	{
 		Play();
 		Steer(1f, 3f);
@@ -164,7 +164,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J08_ShareWritesAJpegAndSendsIt()
+	public void ShareWritesAJpegAndSendsIt()
 	{
 		string pictures = "/storage/emulated/0/Pictures";
 		System.IO.Directory.CreateDirectory(pictures);
@@ -188,7 +188,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J09_BallShopSelectsAndBuys()
+	public void BallShopSelectsAndBuys()
 	{
 		GameData data = Find<GameData>();
 		MainMenu menu = Find<MainMenu>();
@@ -225,7 +225,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_SettingsAreSavedAndApplied()
+	public void SettingsAreSavedAndApplied()
 	{
 		GameData data = Find<GameData>();
 		Do("click MainMenu.OnClickSetting", "wait 1", "click SettingMenu.OnClickSound", "click SettingMenu.OnClickAntiAliasing",
@@ -251,7 +251,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_RateOpensTheStoreAndTheDialogAsksOnce()
+	public void RateOpensTheStoreAndTheDialogAsksOnce()
 	{
 		Do("click MainMenu.OnClickRate", "wait 0.5");
 		Assert.Contains("OpenURL: market://details?id=", Printed);
@@ -269,7 +269,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_InterstitialAfterAGame()
+	public void InterstitialAfterAGame()
 	{
 		Find<GameData>().SetRateDialog(false);
 		PlayAndGoHome();
@@ -277,7 +277,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_PauseHidesScoreAndGems()
+	public void PauseHidesScoreAndGems()
 	{
 		Play();
 		Steer(2f);
@@ -298,7 +298,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SceneryKeepsUpAndResets()
+	public void SceneryKeepsUpAndResets()
 	{
 		Transform river = Find<River>().transform;
 		Vector3 piece = river.GetChild(0).position;
